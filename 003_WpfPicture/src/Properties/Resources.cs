@@ -1,0 +1,70 @@
+namespace WpfPicture.Properties
+{
+    /// <summary>
+    ///   一个强类型的资源类，用于查找本地化的字符串等。
+    /// </summary>
+    // 此类是由类似于 StronglyTypedResourceBuilder 的工具
+    // 通过 ResGen 或 Visual Studio 自动生成的。
+    // 若要添加或移除成员，请编辑 .ResX 文件，然后重新运行 ResGen
+    // (以 /str 作为命令选项)，或重新生成 VS 项目。
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources
+    {
+
+        /// <summary>
+        /// Built on the first read of ResourceManager and reused after that.
+        /// </summary>
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        /// <summary>
+        /// Stays null until Culture is set. A null culture passed to ResourceManager lookups means
+        /// the current thread's UI culture is used.
+        /// </summary>
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources()
+        {
+        }
+
+        /// <summary>
+        ///   返回此类使用的缓存的 ResourceManager 实例。
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                // No lock is taken here. Two threads reading at the same time may each build a
+                // manager, and the last assignment is the one kept.
+                if ((resourceMan == null))
+                {
+                    // This base name must match the name of the embedded resources, or lookups
+                    // find nothing.
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("WpfPicture.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        /// <summary>
+        ///   使用此强类型资源类，为所有资源查找
+        ///   重写当前线程的 CurrentUICulture 属性。
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture
+        {
+            get
+            {
+                return resourceCulture;
+            }
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+    }
+}
