@@ -15,6 +15,7 @@ using System.Xml.Linq;
 using System.Xml;
 using System.Threading.Tasks;
 using Update.Properties;
+using WpfPicture.CommonFunction;
 namespace Update
 {
     public partial class FormUpdate : Form
@@ -38,8 +39,8 @@ namespace Update
         //客户端主程序
         public string mainExeName = "CybeRa.exe";
 
-        WriteLog exceptionLog;
-        WriteLog operationLog;
+        WritePicLog exceptionLog;
+        WritePicLog operationLog;
         #region 窗体初始化
         public FormUpdate()
         {
@@ -59,8 +60,8 @@ namespace Update
                     Directory.CreateDirectory(logFolderPath);
                 }
 
-                exceptionLog = new WriteLog(logFolderPath + "\\exceptionLogUpdate.txt", 11);
-                operationLog = new WriteLog(logFolderPath + "\\operationFileUpdate.txt", 11);
+                exceptionLog = new WritePicLog(logFolderPath + "\\exceptionLogUpdate.txt", 11);
+                operationLog = new WritePicLog(logFolderPath + "\\operationFileUpdate.txt", 11);
                 //默认更新文件服务器
                 string[] defUpdServers = CommonFunction.getFileContent(UpdateServerFile);
                 //服务器配置文件
