@@ -5,8 +5,8 @@ using System.Runtime.CompilerServices;
 namespace ZDModel
 {
     /// <summary>
-    /// Declared here so that parameters marked [CallerMemberName] compile on .NET Framework 4.0,
-    /// which has no such attribute of its own.
+    /// Declared for .NET Framework 4.0, which has no such attribute of its own. The compiler fills in
+    /// the caller's name only for the framework's attribute, so NotifyPropertyChanged names that one.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter, Inherited = false)]
     public sealed class CallerMemberNameAttribute : Attribute
@@ -21,7 +21,7 @@ namespace ZDModel
     public class AbstractBaseInfo : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
-        protected void NotifyPropertyChanged([CallerMemberName] string info = "")
+        protected void NotifyPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string info = "")
         {
             // With no subscribers, raising the event is simply skipped.
             if (PropertyChanged != null)
