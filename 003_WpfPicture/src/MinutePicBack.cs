@@ -124,14 +124,14 @@ namespace WpfPicture
 						FontFamily fonttt = new System.Windows.Media.FontFamily( self_Value.picTopTxtFontName );
 						Pen p4 = new Pen();
 						p4.Thickness = 1;
-						SolidColorBrush b4 = new SolidColorBrush( self_Value.picTopTxtFontColor );
-						p4.Brush = b4;
+						SolidColorBrush topBrush = new SolidColorBrush( self_Value.picTopTxtFontColor );
+						p4.Brush = topBrush;
 						FormattedText ftt = new FormattedText( self_Value.heYueName + temp,
 							System.Globalization.CultureInfo.InvariantCulture,
 							FlowDirection.LeftToRight,
 							new Typeface( fonttt.ToString() ),
 							self_Value.picTopTxtSize,
-							b4 );
+							topBrush );
 						dc.DrawText( ftt, new Point( 2, 1 ) );
 					}
 

@@ -1709,6 +1709,14 @@ namespace WpfPicture.Tick
         }
 
         [Flags]
+        internal enum KEYEVENTF
+        {
+            EXTENDEDKEY = 0x0001,
+            KEYUP = 0x0002,
+            SCANCODE = 0x0008
+        }
+
+        [Flags]
         internal enum SendMouseInputFlags
         {
             Move = 0x00001,

@@ -1,0 +1,11 @@
+using System;
+
+namespace CommonFunction
+{
+    /// <summary>
+    /// 表达式错误
+    /// </summary>
+    public class ExpressionException : Exception
+    {
+    }
+}

@@ -1,0 +1,4 @@
+// Namespaces that the sources name in using directives and take nothing from.
+namespace ZdTrade.TradeData { }
+namespace BaseLib.Model { }
+namespace WpfPicture.CommonFunction.Line { }
