@@ -1370,7 +1370,7 @@ namespace CommonFunction
 
                             // Otherwise the first argument is read by name through getDataList, so
                             // hhv(h,10) looks up the high series.
-                            if (parameters[0] is double)
+                            if (parameters[0] is List<double>)
                             {
                                 List<double> t1 = (List<double>)parameters[0];
                                 d2 = double.Parse(parameters[1].ToString());
@@ -1389,7 +1389,7 @@ namespace CommonFunction
 
                         case "llv":
                             SplitFuncStr(mystr, 2, out parameters);
-                            if (parameters[0] is double)
+                            if (parameters[0] is List<double>)
                             {
                                 List<double> t1 = (List<double>)parameters[0];
                                 d2 = double.Parse(parameters[1].ToString());
@@ -2055,10 +2055,10 @@ namespace CommonFunction
                 else
                 {
                     char lastc = expr[pos - 1];
-                    // After a digit or ')' the sign is a binary operator, as in "2-1" or "(c)-1".
+                    // After a digit, a name or ')' the sign is a binary operator, as in "2-1", "c-1" or "(c)-1".
                     if (lastc <= '9' && lastc >= '0')
                         return LetterType.SimpleOp;
-                    else if (lastc == ')')
+                    else if (lastc == ')' || (lastc >= 'a' && lastc <= 'z'))
                         return LetterType.SimpleOp;
                     else
                     {
