@@ -2,3 +2,6 @@
 namespace ZdTrade.TradeData { }
 namespace BaseLib.Model { }
 namespace WpfPicture.CommonFunction.Line { }
+namespace BaseLib.ChartOperater { }
+namespace Chart.PicClass { }
+namespace WpfPicture.Help { }

@@ -17,6 +17,7 @@ namespace WpfPicture.KLine
     using WpfPicture.CommonFunction;
     using WpfPicture.Test;
     using Chart;
+    using INPUT = MouseMoveCanvas.INPUT;
 
     public partial class KLineCanvas : UserControl
     {
@@ -58,7 +59,6 @@ namespace WpfPicture.KLine
         public bool m_isViewYSLine = true;
         public bool m_isViewGuadanLine = true;
         public string errorLogFile = "";
-        internal Grid gridContainer;
         [DllImport("user32.dll", EntryPoint="SendInput", SetLastError=true)]
         internal static extern int SendInput(int nInputs, ref INPUT mi, int cbSize);
         [DllImport("user32.dll", EntryPoint="MapVirtualKey", CharSet=CharSet.Auto)]
@@ -108,7 +108,7 @@ namespace WpfPicture.KLine
             input.union.keyboardInput.dwFlags = flags;
             // Keys in ExtendedKeys also get flag 1 (KEYEVENTF_EXTENDEDKEY), which keeps keys such
             // as the arrows apart from their keypad twins.
-            if (ExtendedKeys.Contains<Key>(key))
+            if (MouseMoveCanvas.ExtendedKeys.Contains<Key>(key))
             {
                 input.union.keyboardInput.dwFlags |= 1;
             }

@@ -230,7 +230,7 @@ namespace WpfPicture.KLine
         /// <summary>
         /// Keys that need KEYEVENTF_EXTENDEDKEY when sent through SendKeyboardInput.
         /// </summary>
-        private static readonly Key[] ExtendedKeys= { Key.RightAlt, Key.RightCtrl, Key.NumLock, Key.Insert, Key.Delete, Key.Home, Key.End, Key.Prior, Key.Next, Key.Up, Key.Down, Key.Left, Key.Right, Key.Apps, Key.RWin, Key.LWin };
+        internal static readonly Key[] ExtendedKeys= { Key.RightAlt, Key.RightCtrl, Key.NumLock, Key.Insert, Key.Delete, Key.Home, Key.End, Key.Prior, Key.Next, Key.Up, Key.Down, Key.Left, Key.Right, Key.Apps, Key.RWin, Key.LWin };
 
         public KLineCanvas m_klinecans = null;
 
