@@ -16,6 +16,9 @@ namespace WpfPicture
         {
             InitializeComponent();
             gridContainer.Children.Add(KLINE);
+            // The host gives the chart its instrument, as the trading client does; the chart
+            // draws its scale and panes only once it has one.
+            KLINE.self_Value.StockInfo = new BaseLib.StockInfo { priceTick = 1 };
             DateTime dt = DateTime.Now;
             // Feeds 100 sample bars on consecutive days from now; every bar has the same prices
             // and volumes.

@@ -10,7 +10,7 @@ namespace BaseLib
         /// </summary>
         public string DrawName;
         /// <summary>
-        /// 画图位置："1" 主图、"2" 副图、"3" 主副图均可
+        /// 画图位置："1" 主图(替换主图内容)、"2" 叠加在主图、"3" 副图
         /// </summary>
         public string DrawPos;
         /// <summary>
