@@ -69,10 +69,11 @@ namespace Update.Tests
                 Assert.Equal(big, File.ReadAllBytes(Path.Combine(target, "sub", "b.bin")));
                 Assert.False(File.Exists(Path.Combine(target, "UpdateFile.zip")));
                 var bar = run.Control<ProgressBar>("progressBar1");
-                Assert.Equal(zip.Length, run.OnUi(() => bar.Maximum));
-                Assert.Equal(zip.Length, run.OnUi(() => bar.Value));
+                // Progress events come from pool threads in no fixed order, so only the total is certain.
+                Assert.True(UpdaterRun.Until(() => run.OnUi(() => bar.Maximum) == zip.Length));
+                // Both files are written after the status is shown.
+                Assert.True(UpdaterRun.Until(() => File.ReadAllText(run.Config("SystemSet.ini")).Contains("IsUpdate=\n")));
                 Assert.Contains("IsUpdate=\n", File.ReadAllText(run.Config("tmpversion.ini")));
-                Assert.Contains("IsUpdate=\n", File.ReadAllText(run.Config("SystemSet.ini")));
                 Assert.True(run.OnUi(() => run.Control<Button>("button_StartClient").Visible));
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -84,7 +85,7 @@ namespace Update.Tests
         {
             if (ui != null && ui.IsAlive)
             {
-                foreach (Form open in Application.OpenForms)
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
                     open.BeginInvoke(new Action(open.Close));
                 ui.Join(10000);
             }
