@@ -47,8 +47,8 @@ namespace WpfPicture.CommonFunction
        /// <returns></returns>
        public string DataString(Chart.TimeText timeText)
        {            
-           // Any direction other than 1 is labelled short here, whereas the int-language overload
-           // needs exactly -1.
+           // Any direction other than 1 (-1 on the K-line chart, 2 on the minute chart) is
+           // labelled short, as in the int-language overload.
            string hireStr = holdDire == 1 ? timeText.Text_Position_Long : timeText.Text_Position_Short;
            return string.Format("{0}     {1} {2} {3}   {4}",
                holdPrice, hireStr,
@@ -65,11 +65,11 @@ namespace WpfPicture.CommonFunction
        {
            if (holdDire == 1 && lan == 1)
                return "持买:" + holdNum.ToString() + "手 " + holdPrice.ToString() + " 盈亏:" + holdMoney.ToString();
-           else if (holdDire == -1 && lan == 1)
+           else if (holdDire != 1 && lan == 1)
                return "持卖:" + holdNum.ToString() + "手 " + holdPrice.ToString() + " 盈亏:" + holdMoney.ToString();
            else if (holdDire == 1 && lan == -1)
                return "Buy:" + holdNum.ToString() + "Shares " + holdPrice.ToString() + " Profit:" + holdMoney.ToString();
-           else if (holdDire == -1 && lan == -1)
+           else if (holdDire != 1 && lan == -1)
                return "SellShort" + holdNum.ToString() + "Shares " + holdPrice.ToString() + " Profit:" + holdMoney.ToString();
            else
                return "";

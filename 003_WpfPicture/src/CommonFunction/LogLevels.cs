@@ -14,9 +14,9 @@ namespace WpfPicture.CommonFunction
     public enum PictureType
     {
         /// <summary>
-        /// 直线(DrawLinePic，画图类型 0)
+        /// 水平线(DrawLinePic，画图类型 4)，其 Y 随价格坐标重算
         /// </summary>
-        DrawLine = 0,
+        DrawLine = 4,
     }
 }
 

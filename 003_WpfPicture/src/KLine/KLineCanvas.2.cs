@@ -631,8 +631,9 @@ namespace WpfPicture.KLine
                 }
                 if (self_Value.drawLastPic)
                 {
-                    // The indicators are only recomputed while the last bar is being drawn.
-                    CalDrawPicParamter();
+                    // While the last bar is shown, the window moves on to the new bar and is
+                    // recomputed and redrawn.
+                    DrawAllPic(true, true);
                 }
             }
             catch (Exception ex)

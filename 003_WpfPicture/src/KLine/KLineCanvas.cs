@@ -165,7 +165,7 @@ namespace WpfPicture.KLine
             {
                 // Matching uses exact decimal equality between the cursor's price and the order
                 // price, so only an exact price hits. Only the first match is removed.
-                decimal dPriceDock = Convert.ToDecimal(orderDrawLine.PriceFloat);
+                decimal dPriceDock = Convert.ToDecimal(orderDrawLine.Price);
                 // 如果点击的价格与某个挂单的价格一致
                 if (Convert.ToDecimal(mouseCanvas.GetMouseYValue()) == dPriceDock && m_IsOrderDrawLine == false)
                 {

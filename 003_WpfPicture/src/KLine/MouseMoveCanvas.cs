@@ -307,6 +307,9 @@ namespace WpfPicture.KLine
             self_Value = in_Value;
             selfDWidth = 1;
             this.Background = Brushes.Transparent;
+            // A UserControl is not focusable by default; the overlay takes focus on hover and click
+            // so the chart's key handlers receive the keys.
+            this.Focusable = true;
             this.m_klinecans = kline;
         }
 
@@ -1118,6 +1121,11 @@ namespace WpfPicture.KLine
                     if (this.Cursor != Cursors.Arrow)
                     {
                         this.Cursor = Cursors.Arrow;
+                    }
+
+                    if (MouseIsChosingThePaintEvent != null)
+                    {
+                        MouseIsChosingThePaintEvent(false);
                     }
                 }
 

@@ -949,9 +949,9 @@ namespace WpfPicture.KLine
                 if (index < 0)
                     index = 0;
                 length = self_Value.drawDataList.Count - index;
-                // Once more bars remain than fit on screen, the window is cut to the visible count
-                // plus the leading bars.
-                if (length > self_Value.kPicCount)
+                // Once more bars remain than the visible count plus the leading bars, the window
+                // is cut to that many.
+                if (length > self_Value.kPicCount + self_Value.picBeforeData)
                 {
                     length = self_Value.kPicCount + self_Value.picBeforeData;
                 }

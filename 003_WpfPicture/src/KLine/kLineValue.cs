@@ -83,7 +83,7 @@ namespace WpfPicture.KLine
         public Point MousePoint;
         public string mouseSelectDataFontName;
         public int mouseSelectDataFontSize;
-        public int mouseSelectDataIndex;
+        public int mouseSelectDataIndex = -1;
         public Color mouseSelectDataRectColor;
         public Color mouseSelectDataTxtColor;
         public int mouseSelectPart;

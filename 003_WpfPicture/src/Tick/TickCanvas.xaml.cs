@@ -215,7 +215,7 @@ namespace WpfPicture.Tick
                             this.self_Value.drawLastPic = false;
                             self_Value.drawDataIndex++;
                             self_Value.drawTickData.RemoveAt(0);
-                            self_Value.drawTickData.Add(self_Value.allTickData[self_Value.drawDataIndex]);
+                            self_Value.drawTickData.Add(self_Value.allTickData[self_Value.drawDataIndex + self_Value.drawTickData.Count]);
                             mouseCanvas.MY = self_Value.drawTickData.Last().newPriceY;
 
                             this.DrawAllPic();
@@ -1104,7 +1104,7 @@ namespace WpfPicture.Tick
                         this.self_Value.drawLastPic = false;
                         self_Value.drawDataIndex++;
                         self_Value.drawTickData.RemoveAt(0);
-                        self_Value.drawTickData.Add(self_Value.allTickData[self_Value.drawDataIndex]);
+                        self_Value.drawTickData.Add(self_Value.allTickData[self_Value.drawDataIndex + self_Value.drawTickData.Count]);
                         mouseCanvas.MY = self_Value.drawTickData.Last().newPriceY;
 
                         this.DrawAllPic();
