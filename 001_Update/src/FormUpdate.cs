@@ -80,7 +80,7 @@ namespace Update
                 {
                     for (int i = myprocesses.Length - 1; i >= 0; i--)
                     {
-                        if (myprocesses[i].ProcessName.ToUpper() == mainExeName.ToUpper())
+                        if (myprocesses[i].ProcessName.ToUpper() == Path.GetFileNameWithoutExtension(mainExeName).ToUpper())
                         {
                             myprocesses[i].Kill();
                         }
@@ -589,9 +589,12 @@ namespace Update
                                 file.Directory.Create();
                             }
                             var fileStream = file.Create();
-                            byte[] buffer = new byte[zipStream.Length];
-                            zipStream.Read(buffer, 0, buffer.Length);
-                            fileStream.Write(buffer, 0, buffer.Length);
+                            byte[] buffer = new byte[4096];
+                            int size;
+                            while ((size = zipStream.Read(buffer, 0, buffer.Length)) > 0)
+                            {
+                                fileStream.Write(buffer, 0, size);
+                            }
                             fileStream.Close();
                         }
                     }
@@ -620,7 +623,7 @@ namespace Update
             {
                 string s = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
                 myProcess.StartInfo.UseShellExecute = false;
-                myProcess.StartInfo.FileName = s + mainExeName + ".exe";
+                myProcess.StartInfo.FileName = s + Path.GetFileNameWithoutExtension(mainExeName) + ".exe";
                 myProcess.StartInfo.CreateNoWindow = true;
 
                 if (!File.Exists(myProcess.StartInfo.FileName))

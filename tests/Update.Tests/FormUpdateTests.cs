@@ -12,9 +12,19 @@ namespace Update.Tests
     {
         const string Current = "1.0.0"; // [Version] No of the shipped SystemSet.ini
 
+        // Written like a streaming tool writes it: sizes only after each entry's data.
+        class OneWayStream : MemoryStream
+        {
+            public override bool CanSeek { get { return false; } }
+        }
+
         static byte[] BuildZip(params Tuple<string, byte[]>[] entries)
         {
-            var memory = new MemoryStream();
+            return BuildZip(new MemoryStream(), entries);
+        }
+
+        static byte[] BuildZip(MemoryStream memory, params Tuple<string, byte[]>[] entries)
+        {
             using (var zip = new ZipOutputStream(memory))
             {
                 foreach (var entry in entries)
@@ -52,12 +62,14 @@ namespace Update.Tests
             }
         }
 
-        [Fact]
-        public void Update_downloads_and_extracts_every_entry_and_clears_IsUpdate()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Update_downloads_and_extracts_every_entry_and_clears_IsUpdate(bool streamedZip)
         {
             var big = new byte[300000];
             new Random(7).NextBytes(big);
-            byte[] zip = BuildZip(Tuple.Create("a.txt", new byte[] { 104, 105 }), Tuple.Create("sub/b.bin", big));
+            byte[] zip = BuildZip(streamedZip ? new OneWayStream() : new MemoryStream(), Tuple.Create("a.txt", new byte[] { 104, 105 }), Tuple.Create("sub/b.bin", big));
             using (var server = new ZipServer(zip))
             // The first server can't be reached: the HEAD probe picks the one that answers.
             using (var run = new UpdaterRun("1.0.1", "http://127.0.0.1:" + ZipServer.FreePort(), server.Url))
@@ -153,15 +165,17 @@ namespace Update.Tests
             }
         }
 
-        [Fact]
-        public void Start_ends_a_running_client_process()
+        [Theory]
+        [InlineData("updvictim")]
+        [InlineData("updvictim.exe")] // a process name never carries the extension
+        public void Start_ends_a_running_client_process(string mainExeName)
         {
             using (var run = new UpdaterRun(Current))
             {
                 string client = Path.Combine(run.Dir, "updvictim");
                 File.Copy("/bin/sleep", client);
                 Process.Start("chmod", "+x '" + client + "'").WaitForExit();
-                File.WriteAllText(run.Config("SystemSet.ini"), "[Version]\nNo=" + Current + "\n[VersionType]\nMainExeName=updvictim\n");
+                File.WriteAllText(run.Config("SystemSet.ini"), "[Version]\nNo=" + Current + "\n[VersionType]\nMainExeName=" + mainExeName + "\n");
                 Process victim = Process.Start(client, "60");
                 run.Start();
                 Assert.True(victim.WaitForExit(10000));
