@@ -307,7 +307,13 @@ namespace WpfPicture.CommonFunction
             // is smaller than the start angle.
             sweepAngle -= startAngle;
             //画弧
-            DrawArc(dc, mapWidth, mapHeight, sweepAngle, startP, sweepP, pen);
+            System.Windows.Point zeroP = new System.Windows.Point(circlePoint.X + mapWidth / 2, circlePoint.Y);
+            System.Windows.Point arcStart = (startP.X == -1 && startP.Y == -1) ? zeroP : startP;
+            System.Windows.Point arcEnd = (sweepP.X == -1 && sweepP.Y == -1) ? zeroP : sweepP;
+            if (sweepAngle == 360)
+                dc.DrawEllipse(null, pen, circlePoint, mapWidth / 2, mapHeight / 2);
+            else
+                DrawArc(dc, mapWidth, mapHeight, sweepAngle, arcStart, arcEnd, pen);
             //画选择标志
             s1.X = newStartPoint.X + mapWidth;
             s1.Y = newStartPoint.Y + mapHeight;
@@ -325,10 +331,10 @@ namespace WpfPicture.CommonFunction
             System.Windows.Point pt2 = endP;
 
             //xw,yh分别为椭圆的横向和纵向半径,
-            System.Windows.Size size1 = new System.Windows.Size(xW, yH);
+            System.Windows.Size size1 = new System.Windows.Size(xW / 2, yH / 2);
 
             //x轴延时针方向旋转的角度
-            double d1 = angle;
+            double d1 = 0;
 
             //扫描方向,顺时针
             System.Windows.Media.SweepDirection swd = System.Windows.Media.SweepDirection.Clockwise;
