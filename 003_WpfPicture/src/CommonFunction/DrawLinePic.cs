@@ -17,6 +17,7 @@ namespace WpfPicture.CommonFunction
         private Color fillColor = new Color();
         private double width = 0;
         private int PicType = 0;
+        private Boolean drawingCopy = false;
         public Color DrawColor { set { if (drawColor != value) { drawColor = value; } } }
         public Boolean IsFill { set { if (isFill != value) { isFill = value; } } }
         public Color FillColor { set { if (fillColor != value) { fillColor = value; } } }
@@ -73,9 +74,10 @@ namespace WpfPicture.CommonFunction
                 Point point3 = new Point();
                 Point point4 = new Point();
                 // Each branch shifts both points by the same vector, so the copies stay parallel
-                // to the main line. When F is left of and above S the shift is along (+twoH,
-                // +twoH), otherwise along (-twoH, +twoH), and the two copies get opposite signs.
-                if (drawPointF.X < drawPointS.X && drawPointF.Y < drawPointS.Y)
+                // to the main line. When the line rises from left to right on screen the shift is
+                // along (+twoH, +twoH), otherwise along (-twoH, +twoH), and the two copies get
+                // opposite signs.
+                if ((drawPointF.X - drawPointS.X) * (drawPointF.Y - drawPointS.Y) < 0)
                 {
                     point1.X = drawPointF.X + twoH;
                     point1.Y = drawPointF.Y + twoH;
@@ -86,7 +88,7 @@ namespace WpfPicture.CommonFunction
                     point4.X = drawPointS.X - twoH;
                     point4.Y = drawPointS.Y - twoH;
                 }
-                else if (drawPointF.X < drawPointS.X && drawPointF.Y > drawPointS.Y)
+                else if (drawPointF.X < drawPointS.X && drawPointF.Y < drawPointS.Y)
                 {
                     point1.X = drawPointF.X - twoH;
                     point1.Y = drawPointF.Y + twoH;
@@ -142,9 +144,11 @@ namespace WpfPicture.CommonFunction
                     point4.Y = drawPointS.Y + twoH;
                 }
                 // The copies go through Draw, so they get the same clipping as the main line and
-                // their own selection markers.
+                // their own selection markers, but no price label.
+                drawingCopy = true;
                 Draw(dc, point1, point2);
                 Draw(dc, point3, point4);
+                drawingCopy = false;
             }
         }
 
@@ -218,15 +222,14 @@ namespace WpfPicture.CommonFunction
                         this.yPrice = " ";
                     }
                     // The line stays drawn, but the price label is left out when the line is
-                    // outside the plot's vertical range.
-                    if (firstPoint.Y > this.drawMaxHeight || firstPoint.Y < this.drawTop)
+                    // outside the plot's vertical range, and for the parallel copies of type 3.
+                    if (firstPoint.Y <= this.drawTop + this.drawMaxHeight && firstPoint.Y >= this.drawTop && !drawingCopy)
                     {
-                        return;
+                        FormattedText drawText;
+                        drawText = new FormattedText(this.yPrice, System.Globalization.CultureInfo.InvariantCulture, System.Windows.FlowDirection.LeftToRight, new Typeface(fontName.ToString()), 10.0, textBrush);
+                        // The label starts 4 pixels right of the right edge, at the line's height.
+                        dc.DrawText(drawText, new Point(firstPoint.X + 4, firstPoint.Y));
                     }
-                    FormattedText drawText;
-                    drawText = new FormattedText(this.yPrice, System.Globalization.CultureInfo.InvariantCulture, System.Windows.FlowDirection.LeftToRight, new Typeface(fontName.ToString()), 10.0, textBrush);
-                    // The label starts 4 pixels right of the right edge, at the line's height.
-                    dc.DrawText(drawText, new Point(firstPoint.X + 4, firstPoint.Y));
                 }
                 else if (s1.X == f1.X)
                 {
@@ -291,6 +294,7 @@ namespace WpfPicture.CommonFunction
                             cPoint1.Y = -100;
                             cPoint2.X = -100;
                             cPoint2.Y = -100;
+                            f1 = cPoint1;
                         }
                     }
                     else
@@ -324,10 +328,25 @@ namespace WpfPicture.CommonFunction
                             cPoint1.Y = -100;
                             cPoint2.X = -100;
                             cPoint2.Y = -100;
+                            f1 = cPoint1;
                         }
                     }
                     // The line starts at f1 itself, not at the clamped cPoint1, so only the far
-                    // end is clipped.
+                    // end is clipped, unless the whole ray is moved off screen.
+                    dc.DrawLine(pen, f1, cPoint2);
+                    DrawSelected(dc, f1, cPoint2);
+                }
+                else if (s1.Y == f1.Y)
+                {
+                    cPoint2.Y = f1.Y;
+                    cPoint2.X = s1.X > f1.X ? this.drawMaxWidth : this.drawLeft;
+                    dc.DrawLine(pen, f1, cPoint2);
+                    DrawSelected(dc, f1, cPoint2);
+                }
+                else
+                {
+                    cPoint2.X = f1.X;
+                    cPoint2.Y = s1.Y < f1.Y ? this.drawTop : this.drawTop + this.drawMaxHeight;
                     dc.DrawLine(pen, f1, cPoint2);
                     DrawSelected(dc, f1, cPoint2);
                 }
