@@ -151,7 +151,7 @@ namespace WpfPicture.CommonFunction
             // rectangle and its clickable area can differ near the bottom edge.
             if (y + v.Y > drawMaxHeight+drawTop)
             {
-                y = drawMaxHeight - v.Y + 2 * drawTop;
+                y = drawMaxHeight - v.Y + drawTop;
             }
             try
             {
