@@ -78,6 +78,24 @@ namespace WpfPicture.Tests
         }
 
         [Fact]
+        public void Sar_follows_the_short_side_and_reverses_to_the_period_extreme()
+        {
+            // open, high, low, close; bar 3 falls, so SAR starts short at the highest high of bars 0-3.
+            double[][] ohlc =
+            {
+                new[] { 10, 11, 9, 10.0 }, new[] { 10, 12, 9, 11.0 }, new[] { 11, 12, 10, 11.0 },
+                new[] { 11, 11, 8, 9.0 }, new[] { 9, 10, 7, 8.0 }, new[] { 8, 9, 6, 7.0 },
+                new[] { 7, 13, 6.5, 12.5 }, new[] { 12, 14, 12, 13.0 }, new[] { 13, 13.5, 5, 5.5 },
+            };
+            var bars = ohlc.Select(b => new MarketData { openPrice = b[0], highPrice = b[1], lowPrice = b[2], closePrice = b[3] }).ToList();
+            var engine = Engine(new List<Paramter> { new Paramter { par_Name = "N", par_Type = "1", par_Value = "3" } });
+            // Short: pulled toward the last low, faster on a new low; the turn to long starts at
+            // the lowest low of the period and the turn back to short at the highest high.
+            Assert.Equal(new[] { double.NaN, double.NaN, double.NaN, 12, 11.92, 11.7232, 6, 6.14, 14 },
+                engine.CalExpression(bars, "SAR(4,2,20)").Select(v => Math.Round(v, 4)));
+        }
+
+        [Fact]
         public void Bad_formulas()
         {
             // An unknown name or function fails with the engine's generic error.

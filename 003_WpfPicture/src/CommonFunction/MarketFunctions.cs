@@ -1657,13 +1657,13 @@ namespace CommonFunction
                             {
                                 if (j == i)
                                 {
-                                    dValue = lH[j].lowPrice;
+                                    dValue = lH[j].highPrice;
                                 }
                                 else
                                 {
-                                    if (dValue < lH[j].lowPrice)
+                                    if (dValue < lH[j].highPrice)
                                     {
-                                        dValue = lH[j].lowPrice;
+                                        dValue = lH[j].highPrice;
                                     }
                                 }
                             }
@@ -1679,12 +1679,16 @@ namespace CommonFunction
                         if (dAF == 0)
                         {
                             dAF += dStep;
-                            dValue = dValue + dAF * (lH[i - 1].highPrice - dValue);
+                            dValue = dValue + dAF * (lH[i - 1].lowPrice - dValue);
                         }
                         else
                         {
                             if (lH[i].lowPrice < lH[i - 1].lowPrice)
                             {
+                                if (dAF < dEP)
+                                {
+                                    dAF += dStep;
+                                }
                                 dValue = dValue + dAF * (lH[i - 1].lowPrice - dValue);
                             }
                         }
@@ -1700,7 +1704,7 @@ namespace CommonFunction
                                 }
                                 else
                                 {
-                                    if (dValue < lH[j].lowPrice)
+                                    if (dValue > lH[j].lowPrice)
                                     {
                                         dValue = lH[j].lowPrice;
                                     }
