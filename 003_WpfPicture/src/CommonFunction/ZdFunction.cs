@@ -559,9 +559,9 @@ namespace WpfPicture.CommonFunction
         {
             int xlen = xIndex.Count();
 
-            int rxx = 0;
-            // The last entry is never compared, so an x at or beyond it leaves rxx at 0 and the
-            // result falls to 1.
+            int rxx = xlen - 1;
+            // The last entry is never compared, so an x at or beyond it keeps rxx at the last
+            // index.
             for (int i = 0; i < xlen - 1; i++)
             {
                 if (xIndex[i] > x)
