@@ -880,9 +880,8 @@ namespace WpfPicture.KLine
         {
             set
             {
-                // The value passed in is never read. Each assignment flips drawMainPicMA between 1
-                // and 0, so setting true twice turns the moving average off again.
-                if (self_Value.drawMainPicMA != 1)
+                // True sets drawMainPicMA to 1 and false sets it to 0.
+                if (value)
                 {
                     self_Value.drawMainPicMA = 1;
                     // picCanvas is null before the XAML is loaded. Setting the property that early
