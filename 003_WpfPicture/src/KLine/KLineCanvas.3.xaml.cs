@@ -81,10 +81,9 @@ namespace WpfPicture.KLine
                             {
                                 self_Value.dataIndex = self_Value.dataIndex - 1;
                             }
-                            // count stays 0 once dataIndex reaches 0, so GetRange returns an empty
-                            // window in that case.
+                            // count stays 0 only if dataIndex falls below 0.
                             int count = 0;
-                            if (self_Value.dataIndex > 0)
+                            if (self_Value.dataIndex >= 0)
                             {
                                 // The window holds kPicCount visible bars plus picBeforeData
                                 // lead-in bars. For example, 100 + 20 takes 120 items starting at
@@ -167,6 +166,10 @@ namespace WpfPicture.KLine
                             {
                                 self_Value.mouseSelectDataIndex = -1;
                             }
+                        }
+                        if (self_Value.mouseSelectDataIndex < 0)
+                        {
+                            return true;
                         }
                         double newMX = self_Value.drawKLinePicList[self_Value.mouseSelectDataIndex].picX;
                         double newMY = self_Value.drawKLinePicList[self_Value.mouseSelectDataIndex].getPriceYValue(3);
@@ -599,7 +602,7 @@ namespace WpfPicture.KLine
                             }
 
                             int count = 0;
-                            if (self_Value.dataIndex > 0)
+                            if (self_Value.dataIndex >= 0)
                             {
                                 count = self_Value.kPicCount + self_Value.picBeforeData;
                             }
@@ -667,6 +670,10 @@ namespace WpfPicture.KLine
                                 self_Value.mouseSelectDataIndex = -1;
                             }
                         }
+                        if (self_Value.mouseSelectDataIndex < 0)
+                        {
+                            return;
+                        }
                         double newMX = self_Value.drawKLinePicList[self_Value.mouseSelectDataIndex].picX;
                         double newMY = self_Value.drawKLinePicList[self_Value.mouseSelectDataIndex].getPriceYValue(3);
                         mouseCanvas.MX = newMX;
@@ -719,9 +726,9 @@ namespace WpfPicture.KLine
                                 self_Value.drawLastPic = true;
                             }
                         }
-                        // GetRange runs only when the window ends strictly before the end of the
-                        // list. Otherwise dataIndex is stepped back as in doKeyDown.
-                        if (self_Value.dataIndex + count < self_Value.drawDataList.Count())
+                        // GetRange runs only when the window fits inside drawDataList.
+                        // Otherwise dataIndex is stepped back as in doKeyDown.
+                        if (self_Value.dataIndex + count <= self_Value.drawDataList.Count())
                         {
                             self_Value.calDrawDataList = self_Value.drawDataList.GetRange(self_Value.dataIndex, count);
                         }

@@ -57,9 +57,9 @@ namespace WpfPicture.KLine
                         }
 
                         // The window is kPicCount visible bars plus picBeforeData bars in front of
-                        // them. Once dataIndex reaches 0, length stays 0 here.
+                        // them. length stays 0 only if dataIndex falls below 0.
                         int length = 0;
-                        if (self_Value.dataIndex > 0)
+                        if (self_Value.dataIndex >= 0)
                         {
                             length = self_Value.kPicCount + self_Value.picBeforeData;
                         }
@@ -132,6 +132,10 @@ namespace WpfPicture.KLine
                             self_Value.mouseSelectDataIndex = -1;
                         }
                     }
+                    if (self_Value.mouseSelectDataIndex < 0)
+                    {
+                        return;
+                    }
 
                     double selX = self_Value.drawKLinePicList[self_Value.mouseSelectDataIndex].picX;
                     double selY = self_Value.drawKLinePicList[self_Value.mouseSelectDataIndex].getPriceYValue(3);
@@ -187,10 +191,10 @@ namespace WpfPicture.KLine
                             }
                         }
 
-                        // The window is replaced only when it ends before the last element.
+                        // The window is replaced only when it fits inside drawDataList.
                         // Otherwise dataIndex steps back, and is clamped at 0 together with the
                         // old picBeforeData.
-                        if (self_Value.dataIndex + length < self_Value.drawDataList.Count())
+                        if (self_Value.dataIndex + length <= self_Value.drawDataList.Count())
                         {
                             self_Value.calDrawDataList = self_Value.drawDataList.GetRange(self_Value.dataIndex, length);
                         }
