@@ -315,10 +315,14 @@ namespace WpfPicture.KLine
                             if (self_Value.picBeforeData == 0)
                             {
                                 int nIndex = listPar2.Count() - 2;
+                                if (nIndex < 0)
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(nIndex, 2);
                             }
                             else
                             {
+                                if (self_Value.picBeforeData + 2 > listPar2.Count())
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(self_Value.picBeforeData, 2);
                             }
                             if (oneMaxMinValue[1] > self_Value.twoMaxValue)
@@ -374,10 +378,14 @@ namespace WpfPicture.KLine
                             if (self_Value.picBeforeData == 0)
                             {
                                 int nIndex = listPar2.Count() - 2;
+                                if (nIndex < 0)
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(nIndex, 2);
                             }
                             else
                             {
+                                if (self_Value.picBeforeData + 2 > listPar2.Count())
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(self_Value.picBeforeData, 2);
                             }
                             if (self_Value.threeMaxValue < oneMaxMinValue[1])
@@ -433,10 +441,14 @@ namespace WpfPicture.KLine
                             if (self_Value.picBeforeData == 0)
                             {
                                 int nIndex = listPar2.Count() - 2;
+                                if (nIndex < 0)
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(nIndex, 2);
                             }
                             else
                             {
+                                if (self_Value.picBeforeData + 2 > listPar2.Count())
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(self_Value.picBeforeData, 2);
                             }
                             if (self_Value.fourMaxValue < oneMaxMinValue[1])
@@ -492,10 +504,14 @@ namespace WpfPicture.KLine
                             if (self_Value.picBeforeData == 0)
                             {
                                 int nIndex = listPar2.Count() - 2;
+                                if (nIndex < 0)
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(nIndex, 2);
                             }
                             else
                             {
+                                if (self_Value.picBeforeData + 2 > listPar2.Count())
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(self_Value.picBeforeData, 2);
                             }
                             if (self_Value.fiveMaxValue < oneMaxMinValue[1])
@@ -551,10 +567,14 @@ namespace WpfPicture.KLine
                             if (self_Value.picBeforeData == 0)
                             {
                                 int nIndex = listPar2.Count() - 2;
+                                if (nIndex < 0)
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(nIndex, 2);
                             }
                             else
                             {
+                                if (self_Value.picBeforeData + 2 > listPar2.Count())
+                                    continue;
                                 oneMaxMinValue = listPar2.GetRange(self_Value.picBeforeData, 2);
                             }
 
