@@ -364,7 +364,7 @@ namespace WpfPicture.KLine
                                     }
 
                                     int totalCount = 0;
-                                    if (self_Value.dataIndex > 0)
+                                    if (self_Value.dataIndex >= 0)
                                     {
                                         totalCount = self_Value.kPicCount + self_Value.picBeforeData;
                                     }
