@@ -192,9 +192,8 @@ namespace WpfPicture.KLine
             // InitPar has to run before any layer is built. It creates the lists, the log and the
             // default sizes that the layers and the settings read depend on.
             this.InitPar();
-            // m_minMove is still at its default here, because the constructor assigns it only
-            // after initPicData returns; the background layer gets that default, not the minMove
-            // argument.
+            // m_minMove has to be set before this line; the constructor assigns it before
+            // initPicData runs, so the background layer gets the minMove argument.
             this.backImage = new PicBack(this.self_Value, this.m_minMove);
             // Layers are added from back to front, and the mouse canvas is added last so it sits
             // on top and receives mouse input.
@@ -740,8 +739,8 @@ namespace WpfPicture.KLine
             // gridContainer.
             this.InitializeComponent();
             this.m_language = laguage;
-            this.initPicData(logFile);
             m_minMove = minMove;
+            this.initPicData(logFile);
             // This relies on initPicData having created mouseCanvas. While a drawn shape is
             // selected the handler clears IsCanGoing, which disables dragging.
             mouseCanvas.MouseIsChosingThePaintEvent += new MouseMoveCanvas.MouseIsChosingThePaintHandle(mouseCanvas_MouseIsChosingThePaintEvent);
