@@ -1124,8 +1124,8 @@ namespace WpfPicture.KLine
                             KLastData.ScreenHeight = self_Value.oneHeight;
                             KLastData.dateTime = data.dateTime;
                             KLastData.ClosePrice = data.closePrice;
-                            KLastData.HighPrice = data.highPrice+3 * self_Value.kPicWidth;
-                            KLastData.LowPrice = data.lowPrice-3 * self_Value.kPicWidth;
+                            KLastData.HighPrice = data.highPrice;
+                            KLastData.LowPrice = data.lowPrice;
                             KLastData.OpenPrice = data.openPrice;
                             KLastData.DrawPic(self_Value.mainPicType, dc, kPicDrawCount, self_Value.kPicWidth, self_Value.kPicGap, self_Value.picLeftWidth, self_Value.upColor,
                                 self_Value.downColor,self_Value.udColor);
@@ -1592,7 +1592,8 @@ namespace WpfPicture.KLine
                                 // Hidden averages take no palette slot. Undoing the increment
                                 // keeps later indicators' colours unchanged when averages are
                                 // toggled.
-                                colrindex--;
+                                if (par_Color == null)
+                                    colrindex--;
                             }
 
                             t_str = ReplaceString(t_str);
@@ -1838,7 +1839,8 @@ namespace WpfPicture.KLine
                             }
                             else
                             {
-                                colrindex--;
+                                if (par_Color == null)
+                                    colrindex--;
                             }
 
                             t_str = ReplaceString(t_str);
@@ -2705,15 +2707,15 @@ namespace WpfPicture.KLine
                     {
                         return;
                     }
-                    // The first off-scale hold returns from the method, so holds after it in the
-                    // list are not drawn on this pass.
+                    // An off-scale hold is pinned to the edge, and the loop moves on to the
+                    // next hold.
                     if (self_Value.oneMaxValue <= realprice)
                     {
                         y = t_Top;
                         double colX = self_Value.picLeftWidth + 15;
                         DrawHoldLine(dc, holdData, y);
                         DrawHoldText2(dc, holdData, y, colX);
-                        return;
+                        continue;
                     }
                     if (realprice <= self_Value.oneMinValue)
                     {
@@ -2721,7 +2723,7 @@ namespace WpfPicture.KLine
                         double colX = self_Value.picLeftWidth + 15;
                         DrawHoldLine(dc, holdData, y);
                         DrawHoldText2(dc, holdData, y, colX);
-                        return;
+                        continue;
                     }
 
                     DrawHoldLine(dc, holdData, y);
@@ -2999,8 +3001,7 @@ namespace WpfPicture.KLine
         }
 
         /// <summary>
-        /// Pending orders. Off-scale orders are skipped, and the first one returns from the method,
-        /// ending the loop.
+        /// Pending orders. Off-scale orders are skipped.
         /// </summary>
         public void DrawWeiTuoData(DrawingContext dc, UserGuaDanPosition[] guadanListArray)
         {
@@ -3028,7 +3029,7 @@ namespace WpfPicture.KLine
                         double colX = self_Value.picLeftWidth + self_Value.picWidth - 220;
                         if (price >= self_Value.oneMaxValue)
                             colX = colX - 200;
-                        return;
+                        continue;
 
                     }
                     if (realprice <= self_Value.oneMinValue)
@@ -3037,7 +3038,7 @@ namespace WpfPicture.KLine
                         double colX = self_Value.picLeftWidth + self_Value.picWidth - 220;
                         if (price <= self_Value.oneMinValue)
                             colX = colX - 200;
-                        return;
+                        continue;
                     }
                     DrawGuaDanRealLine(dc, GuaDanguadan, y);
                     DrawGuaDanRealText(dc, GuaDanguadan, y);
