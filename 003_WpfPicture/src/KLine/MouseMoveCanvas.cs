@@ -446,6 +446,7 @@ namespace WpfPicture.KLine
                     rectPen.Thickness = 0.5;
                     Brush rectBrush = new SolidColorBrush(self_Value.tenCursor);
                     rectPen.Brush = rectBrush;
+                    dc.DrawRectangle(null, rectPen, rect);
                 }
             }
             catch (Exception e)
@@ -724,7 +725,7 @@ namespace WpfPicture.KLine
                 //处理修改挂单的问题
                 if (m_leftButtonClickCout != 0 && m_MoveModifyDrawOrder != null)
                 {
-                    m_MoveModifyDrawOrder.Price = Convert.ToDecimal(outY);
+                    m_MoveModifyDrawOrder.Price = Convert.ToDecimal(GetMouseYValue());
                     m_isSelMoving = true;
                     this.Cursor = Cursors.Hand;
 
@@ -1038,6 +1039,7 @@ namespace WpfPicture.KLine
                                 m_leftButtonClickCout = 0;
                                 m_MoveModifyDrawOrder = null;
                                 m_modifyOriglePrice= decimal.Zero;
+                                m_isSelMoving = false;
                             }
 
                             break;
