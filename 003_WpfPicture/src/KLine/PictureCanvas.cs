@@ -1102,8 +1102,8 @@ namespace WpfPicture.KLine
             {
                 self_Value.drawPro = 0;
                 // The loop stops one entry short because each step compares a bar with the next
-                // one. A list of 0 or 1 entries draws nothing.
-                for (int j = 0; j < self_Value.drawKLinePicList.Count() - 1; j++)
+                // one. A frame of 0 or 1 drawn bars draws nothing.
+                for (int j = 0; j < index - 1; j++)
                 {
                     KLinePicDraw draw = self_Value.drawKLinePicList[j];
                     KLinePicDraw draw2 = self_Value.drawKLinePicList[j + 1];
