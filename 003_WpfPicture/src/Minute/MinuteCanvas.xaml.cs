@@ -1877,11 +1877,11 @@ namespace WpfPicture.Minute
         /// <param name="stop">0. 开始 1. 结束</param>
         public void AddStopExchangeTime(String dateTime, int stop)
         {
-            // stop 1 fills the begin list and any other value fills the end list. Duplicate date
+            // stop 0 fills the begin list and any other value fills the end list. Duplicate date
             // strings are skipped. DayNum -1 marks an entry not yet tied to a day;
             // SetMinuteTimeDateDay fills it in. Begin and end must be added in matching order,
             // because TimeIsStop pairs them by index.
-            if (stop == 1)
+            if (stop == 0)
             {
                 if(self_Value.stopBeginList.Find(p=>(p).DateValue == dateTime) == null)
                 {
