@@ -1136,8 +1136,8 @@ namespace WpfPicture
 					String tmeEnd = self_Value.stopEndList[i].DateValue;
 					String tmeBegin = self_Value.stopBeginList[i].DateValue;
 
-					DateTime enddate = DateTime.Parse( tmeEnd );
-					DateTime begindate = DateTime.Parse( tmeBegin );
+					DateTime enddate = DateTime.Parse( MinuteLineValue.NormalizeDate( tmeEnd ) );
+					DateTime begindate = DateTime.Parse( MinuteLineValue.NormalizeDate( tmeBegin ) );
 
 					TimeSpan ev1 = begindate.Subtract( drawTime );
 					TimeSpan ev2 = enddate.Subtract( drawTime );

@@ -315,8 +315,8 @@ namespace WpfPicture.Minute
                 // DateTime.Parse throws on a value it cannot read, and that exception reaches the
                 // caller. For getXValueIndex it is caught by the key handler that started the
                 // call.
-                DateTime dtEnd = DateTime.Parse(strEndTime);
-                DateTime dtBegin = DateTime.Parse(strBeginTime);
+                DateTime dtEnd = DateTime.Parse(MinuteLineValue.NormalizeDate(strEndTime));
+                DateTime dtBegin = DateTime.Parse(MinuteLineValue.NormalizeDate(strBeginTime));
                 TimeSpan tsBegin = dtBegin.Subtract(drawTime);
                 TimeSpan tsEnd = dtEnd.Subtract(drawTime);
                 TimeSpan tsComp = dtEnd.Subtract(dtBegin);

@@ -81,6 +81,14 @@ namespace WpfPicture.Minute
         public List<MinuteTimeDate> stopBeginList;
         public List<MinuteTimeDate> stopEndList;
         public int timeMinutes = 180;                //每屏的时间长度
+        internal static string NormalizeDate(string value)
+        {
+            if (value.Length == 17)
+            {
+                value = value.Substring(0, 4) + "-" + value.Substring(4, 2) + "-" + value.Substring(6, 2) + value.Substring(8);
+            }
+            return value;
+        }
         /// <summary>
         /// Session minutes minus break minutes, rounded up to a whole number of screens. Example:
         /// 360 session minutes, one 30-minute break, timeMinutes 180 gives 330, rounded up to 360.
@@ -150,8 +158,8 @@ namespace WpfPicture.Minute
             {
                 string end = stopEndList[i].DateValue;
                 string begin = stopBeginList[i].DateValue;
-                DateTime ss = DateTime.Parse(end);
-                DateTime sb = DateTime.Parse(begin);
+                DateTime ss = DateTime.Parse(NormalizeDate(end));
+                DateTime sb = DateTime.Parse(NormalizeDate(begin));
                 TimeSpan ts1 = sb.Subtract(drawTimeBegin);
                 TimeSpan ts2 = ss.Subtract(drawTimeEnd);
                 TimeSpan ts = ss.Subtract(sb);        //两时间日期的差值
@@ -190,8 +198,8 @@ namespace WpfPicture.Minute
             {
                 string end = stopEndList[i].DateValue;
                 string begin = stopBeginList[i].DateValue;
-                DateTime ss = DateTime.Parse(end);
-                DateTime sb = DateTime.Parse(begin);
+                DateTime ss = DateTime.Parse(NormalizeDate(end));
+                DateTime sb = DateTime.Parse(NormalizeDate(begin));
                 // The marketEndTime test is reached only when at least one break is listed.
                 if ((System.DateTime.Compare(drawTime, sb) > 0) && (System.DateTime.Compare(drawTime, ss) <= 0) || System.DateTime.Compare(drawTime, marketEndTime) > 0)
                 {

@@ -546,8 +546,8 @@ namespace WpfPicture.Minute
                 string tempBegin = self_Value.stopBeginList[i].DateValue;
                 // DateTime.Parse uses the current culture, and this method has no catch. A bad
                 // break string throws into the caller.
-                DateTime endTime = DateTime.Parse(tempEnd);
-                DateTime beginTime = DateTime.Parse(tempBegin);
+                DateTime endTime = DateTime.Parse(MinuteLineValue.NormalizeDate(tempEnd));
+                DateTime beginTime = DateTime.Parse(MinuteLineValue.NormalizeDate(tempBegin));
                 // The tests below read TimeSpan.Hours and .Minutes, which are components and not
                 // totals. Minutes always lies within -59..59 and has the sign of the whole span.
                 // Example: a 1 h 45 min span reads Hours 1, Minutes 45.

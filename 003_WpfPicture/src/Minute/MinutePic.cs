@@ -212,8 +212,8 @@ namespace WpfPicture.Minute
 
                 // DateTime.Parse uses the current culture and throws on an empty or badly formed
                 // string. The throw is not caught here.
-                DateTime stopEnd = DateTime.Parse(stopEndStr);
-                DateTime stopBegin = DateTime.Parse(stopBeginStr);
+                DateTime stopEnd = DateTime.Parse(MinuteLineValue.NormalizeDate(stopEndStr));
+                DateTime stopBegin = DateTime.Parse(MinuteLineValue.NormalizeDate(stopBeginStr));
 
                 TimeSpan countBeginSub = stopBegin.Subtract(drawTime);//开始时间距离stop的时间
                 TimeSpan countEndSub = stopEnd.Subtract(drawTime);//结束时间距离stop的时间
