@@ -1144,7 +1144,7 @@ namespace WpfPicture
 					TimeSpan ev3 = enddate.Subtract( begindate );
 
 					//需要判断是否过夜
-					if( self_Value.marketEndTime.Day - self_Value.marketBeginTime.Day > 1 )
+					if( (self_Value.marketEndTime.Date - self_Value.marketBeginTime.Date).TotalDays > 1 )
 					{
 						if( DateTime.Compare( begindate, drawTime ) < 0 && DateTime.Compare( drawTime, enddate ) < 0 )
 						{

@@ -321,7 +321,7 @@ namespace WpfPicture.Minute
                 TimeSpan tsEnd = dtEnd.Subtract(drawTime);
                 TimeSpan tsComp = dtEnd.Subtract(dtBegin);
                 ///可能夜盘是平日晚上和第二天白天同时发生，如果时间在中间的是非交易时间
-                if (self_Value.marketEndTime.Day - self_Value.marketBeginTime.Day > 1)
+                if ((self_Value.marketEndTime.Date - self_Value.marketBeginTime.Date).TotalDays > 1)
                 {
                     // Both comparisons are strict, so a time exactly on the break begin or end
                     // still counts as drawable here.

@@ -556,7 +556,7 @@ namespace WpfPicture.Minute
                 TimeSpan ts3 = endTime.Subtract(beginTime);
                 // This branch applies only when the session spans more than one calendar day. In
                 // that case a time strictly inside a break returns false at once.
-                if (self_Value.marketEndTime.Day - self_Value.marketBeginTime.Day > 1)
+                if ((self_Value.marketEndTime.Date - self_Value.marketBeginTime.Date).TotalDays > 1)
                 {
                     if (DateTime.Compare(beginTime, drawTime) < 0
                     && DateTime.Compare(drawTime, endTime) < 0)

@@ -219,10 +219,10 @@ namespace WpfPicture.Minute
                 TimeSpan countEndSub = stopEnd.Subtract(drawTime);//结束时间距离stop的时间
                 TimeSpan stopEndBegin = stopEnd.Subtract(stopBegin);//stopend距离stopbegin的时间
 
-                // Compares day-of-month only. A session whose end day is more than one day after
+                // Compares calendar dates only. A session whose end day is more than one day after
                 // its start day is treated as spanning a holiday. Then any time strictly inside a
                 // break is not drawn.
-                if ((self_Value.marketEndTime.Day - self_Value.marketBeginTime.Day) > 1)
+                if ((self_Value.marketEndTime.Date - self_Value.marketBeginTime.Date).TotalDays > 1)
                 {
                     //中长假期非交易日 
                         if (DateTime.Compare(stopBegin, drawTime) < 0 && DateTime.Compare(drawTime, stopEnd) < 0)
