@@ -561,9 +561,9 @@ namespace WpfPicture.Test
                     if (myMarketData.lastPrice != null && myMarketData.lastPrice != "" &&
                         myMarketData.lastOldClose != null && myMarketData.lastOldClose != "")
                     {
-                        // Unlike the bid and ask rows, the latest price is parsed without
-                        // stripping a '*' prefix. A value containing '*' throws here.
-                        if (double.Parse(myMarketData.lastPrice) > double.Parse(myMarketData.lastOldClose))
+                        // Like the bid and ask rows, the latest price is parsed from the text
+                        // after the first '*'.
+                        if (double.Parse(myMarketData.lastPrice.Substring(myMarketData.lastPrice.IndexOf('*') + 1)) > double.Parse(myMarketData.lastOldClose))
                         {
                             FormattedText formattedNewValue1 = new FormattedText(myMarketData.lastPrice,
                                  CultureInfo.InvariantCulture,
@@ -591,7 +591,7 @@ namespace WpfPicture.Test
                     if (myMarketData.lastPrice != null && myMarketData.lastPrice != "" &&
                         myMarketData.lastOldClose != null && myMarketData.lastOldClose != "")
                     {
-                        if (double.Parse(myMarketData.lastPrice) > double.Parse(myMarketData.lastOldClose))
+                        if (double.Parse(myMarketData.lastPrice.Substring(myMarketData.lastPrice.IndexOf('*') + 1)) > double.Parse(myMarketData.lastOldClose))
                         {
                             string newValueMac = "";
 
@@ -622,7 +622,7 @@ namespace WpfPicture.Test
                             string newValue3 = "";
                             if (double.Parse(myMarketData.lastOldClose) != 0)
                             {
-                                newValue3 = (double.Parse(myMarketData.lastPrice) - double.Parse(myMarketData.lastOldClose)).ToString("f" + dotLen.ToString());
+                                newValue3 = (double.Parse(myMarketData.lastPrice.Substring(myMarketData.lastPrice.IndexOf('*') + 1)) - double.Parse(myMarketData.lastOldClose)).ToString("f" + dotLen.ToString());
 
                             }
                             FormattedText formattedNewValue13 = new FormattedText(newValue3,
@@ -674,7 +674,7 @@ namespace WpfPicture.Test
                         }
                         else
                         {
-                            string newValue4 = ((double.Parse(myMarketData.lastPrice) - double.Parse(myMarketData.lastOldClose)) /
+                            string newValue4 = ((double.Parse(newValueMac) - double.Parse(myMarketData.lastOldClose)) /
                                 double.Parse(myMarketData.lastOldClose) * 100).ToString("f2") + "%";
 
                             FormattedText formattedNewValue4 = new FormattedText(newValue4,
@@ -1716,7 +1716,7 @@ namespace WpfPicture.Test
                     if (myMarketData.lastPrice != null && myMarketData.lastPrice != "" &&
                         myMarketData.lastOldClose != null && myMarketData.lastOldClose != "")
                     {
-                        if (double.Parse(myMarketData.lastPrice) > double.Parse(myMarketData.lastOldClose))
+                        if (double.Parse(myMarketData.lastPrice.Substring(myMarketData.lastPrice.IndexOf('*') + 1)) > double.Parse(myMarketData.lastOldClose))
                         {
                             FormattedText formattedNewValue17 = new FormattedText(myMarketData.lastPrice,
                                  CultureInfo.InvariantCulture,
@@ -1743,9 +1743,9 @@ namespace WpfPicture.Test
                     if (myMarketData.lastPrice != null && myMarketData.lastPrice != "" &&
                         myMarketData.lastOldClose != null && myMarketData.lastOldClose != "")
                     {
-                        // Like the first layout, this compares lastPrice without stripping a '*'
-                        // prefix. Only the subtraction that follows uses the stripped value.
-                        if (double.Parse(myMarketData.lastPrice) > double.Parse(myMarketData.lastOldClose))
+                        // Like the first layout, this compares lastPrice after stripping a '*'
+                        // prefix, as does the subtraction that follows.
+                        if (double.Parse(myMarketData.lastPrice.Substring(myMarketData.lastPrice.IndexOf('*') + 1)) > double.Parse(myMarketData.lastOldClose))
                         {
                             string lastPrice = "";
                             if (myMarketData.lastPrice.IndexOf('*') != -1)
@@ -1775,7 +1775,7 @@ namespace WpfPicture.Test
                             string newValue8 = "";
                             if (double.Parse(myMarketData.lastOldClose) != 0)
                             {
-                                newValue8 = (double.Parse(myMarketData.lastPrice) -
+                                newValue8 = (double.Parse(myMarketData.lastPrice.Substring(myMarketData.lastPrice.IndexOf('*') + 1)) -
                                 double.Parse(myMarketData.lastOldClose)).ToString("f" + dotLen.ToString());
                             }
 
@@ -1814,8 +1814,7 @@ namespace WpfPicture.Test
                             lastPrice = myMarketData.lastPrice;
                         }
 
-                        // Here the comparison uses the stripped value. The else branch divides
-                        // using the unstripped lastPrice.
+                        // Here the comparison and both branches use the stripped value.
                         if (double.Parse(lastPrice) > double.Parse(myMarketData.lastOldClose))
                         {
                             string newValue21 = ((double.Parse(lastPrice) - double.Parse(myMarketData.lastOldClose)) /
@@ -1828,7 +1827,7 @@ namespace WpfPicture.Test
                         }
                         else
                         {
-                            string newValue21 = ((double.Parse(myMarketData.lastPrice) - double.Parse(myMarketData.lastOldClose)) /
+                            string newValue21 = ((double.Parse(lastPrice) - double.Parse(myMarketData.lastOldClose)) /
                                 double.Parse(myMarketData.lastOldClose) * 100).ToString("f2") + "%";
                             FormattedText formattedNewValue21 = new FormattedText(newValue21,
                                 CultureInfo.InvariantCulture,
