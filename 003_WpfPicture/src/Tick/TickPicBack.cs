@@ -23,9 +23,10 @@ namespace WpfPicture.Tick
             // Alpha 1 keeps the panel visually clear but still hit-testable, so mouse events over
             // empty areas reach this control.
             this.Background = new SolidColorBrush(Color.FromArgb(1, 0, 0, 0));
-            // If TickLineValue is a class, self_Value is still null here and this assignment
-            // throws; the one-argument constructor is the one that leaves the panel usable.
-            self_Value.lineObject = new LineObject();
+            // self_Value is still null here, so the line object is only set when a value exists;
+            // the one-argument constructor is the one that leaves the panel usable.
+            if (self_Value != null)
+                self_Value.lineObject = new LineObject();
         }
 
         /// <summary>
