@@ -303,7 +303,7 @@ namespace WpfPicture.KLine
                                         double yValue = t_Top + self_Value.twoHeight / 2;
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             // Two points are needed: the previous and the newest
                                             // value.
                                             if (calListO.Count() < 2)
@@ -373,7 +373,7 @@ namespace WpfPicture.KLine
 
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -482,7 +482,7 @@ namespace WpfPicture.KLine
                                         double yValue = t_Top + self_Value.threeHeight / 2;
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -539,7 +539,7 @@ namespace WpfPicture.KLine
 
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -643,7 +643,7 @@ namespace WpfPicture.KLine
                                         double yValue = t_Top + self_Value.fourHeight / 2;
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -700,7 +700,7 @@ namespace WpfPicture.KLine
 
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -805,7 +805,7 @@ namespace WpfPicture.KLine
                                         double yValue = t_Top + self_Value.fiveHeight / 2;
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -862,7 +862,7 @@ namespace WpfPicture.KLine
 
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -967,7 +967,7 @@ namespace WpfPicture.KLine
                                         double yValue = t_Top + self_Value.sixHeight / 2;
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -1024,7 +1024,7 @@ namespace WpfPicture.KLine
 
                                         if (param.par_value is List<double>)
                                         {
-                                            List<double> calListO = (List<double>)(object)param.par_value;
+                                            List<double> calListO = (List<double>)param.par_value;
                                             if (calListO.Count() < 2)
                                                 continue;
                                             List<double> tempPriceList;
@@ -1364,7 +1364,7 @@ namespace WpfPicture.KLine
                     pen.Brush = brush;
                     if (param.par_value is List<double>)
                     {
-                        List<double> calListO = (List<double>)(object)param.par_value;
+                        List<double> calListO = (List<double>)param.par_value;
                         if (calListO == null || calListO.Count() < 2)
                             continue;
                         // Starts from one slot before kPicDrawCount, but is overwritten whenever
@@ -1441,7 +1441,7 @@ namespace WpfPicture.KLine
                 pen.Brush = brush;
                 if (param.par_value is List<double>)
                 {
-                    List<double> calListO = (List<double>)(object)param.par_value;
+                    List<double> calListO = (List<double>)param.par_value;
                     if (calListO == null || calListO.Count() < 2)
                         continue;
                     int kPicDrawCount = self_Value.kPicDrawCount - 1;
@@ -1565,7 +1565,7 @@ namespace WpfPicture.KLine
                                 t_str += param.par_Name.Substring(0, 2) + picParamList[j].par_Value.ToString() + ":";
                                 if (param.par_value is List<double>)
                                 {
-                                    List<double> calListO = (List<double>)(object)param.par_value;
+                                    List<double> calListO = (List<double>)param.par_value;
                                     double tempData;
                                     // mouseSelectDataIndex −1, or an index past the series, falls
                                     // back to the newest value.
@@ -1689,7 +1689,7 @@ namespace WpfPicture.KLine
                             if (param.par_value is List<double>)
                             {
                                 int n = self_Value.mouseSelectDataIndex + self_Value.picBeforeData;
-                                List<double> calListO = (List<double>)(object)param.par_value;
+                                List<double> calListO = (List<double>)param.par_value;
                                 double tempData;
                                 if (self_Value.mouseSelectDataIndex != -1 && n < calListO.Count())
                                 {
@@ -1832,7 +1832,7 @@ namespace WpfPicture.KLine
                                 t_str += param.par_Name.Substring(0, 2) + picParamList[j].par_Value.ToString() + ":";
                                 if (param.par_value is List<double>)
                                 {
-                                    List<double> calListO = (List<double>)(object)param.par_value;
+                                    List<double> calListO = (List<double>)param.par_value;
                                     double tempData = calListO.Last();
                                     t_str += double.IsNaN(tempData) == true ? "-" : tempData.ToString(self_Value.marketDotLen);
                                 }
@@ -1927,7 +1927,7 @@ namespace WpfPicture.KLine
 
                             if (param.par_value is List<double>)
                             {
-                                List<double> calListO = (List<double>)(object)param.par_value;
+                                List<double> calListO = (List<double>)param.par_value;
                                 double tempData = calListO.Last();
                                 t_str += double.IsNaN(tempData) == true ? "-" : tempData.ToString(self_Value.marketDotLen);
                             }
@@ -2290,7 +2290,7 @@ namespace WpfPicture.KLine
 
                         if (param.par_value is List<double>)
                         {
-                            List<double> calListO = (List<double>)(object)param.par_value;
+                            List<double> calListO = (List<double>)param.par_value;
                             if (calListO != null)
                             {
                                 if (dataIndex != -1 && dataIndex < calListO.Count())
@@ -2437,7 +2437,7 @@ namespace WpfPicture.KLine
                         t_str += DrawParamList[j].par_Name + ":";
                         if (param.par_value is List<double>)
                         {
-                            List<double> calListO = (List<double>)(object)param.par_value;
+                            List<double> calListO = (List<double>)param.par_value;
                             if (calListO != null && calListO.Count() > 0)
                             {
                                 double p = calListO.Last();
