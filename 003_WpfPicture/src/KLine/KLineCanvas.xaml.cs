@@ -18,6 +18,7 @@ namespace WpfPicture.KLine
     using WpfPicture.Test;
     using Chart;
     using INPUT = MouseMoveCanvas.INPUT;
+    using KEYEVENTF = WpfPicture.Tick.TickCanvas.KEYEVENTF;
 
     public partial class KLineCanvas : UserControl
     {
@@ -99,18 +100,18 @@ namespace WpfPicture.KLine
             int flags = 0;
             if (input.union.keyboardInput.wScan > 0)
             {
-                flags |= 8;
+                flags |= (int) KEYEVENTF.SCANCODE;
             }
             if (!press)
             {
-                flags |= 2;
+                flags |= (int) KEYEVENTF.KEYUP;
             }
             input.union.keyboardInput.dwFlags = flags;
             // Keys in ExtendedKeys also get flag 1 (KEYEVENTF_EXTENDEDKEY), which keeps keys such
             // as the arrows apart from their keypad twins.
             if (MouseMoveCanvas.ExtendedKeys.Contains<Key>(key))
             {
-                input.union.keyboardInput.dwFlags |= 1;
+                input.union.keyboardInput.dwFlags |= (int) KEYEVENTF.EXTENDEDKEY;
             }
             input.union.keyboardInput.time = 0;
             input.union.keyboardInput.dwExtraInfo = new IntPtr(0);

@@ -14,6 +14,7 @@ using System.Security.Permissions;
 
 namespace WpfPicture.KLine
 {
+    using KEYEVENTF = WpfPicture.Tick.TickCanvas.KEYEVENTF;
     /// <summary>
     /// 鼠标形成的画面层，绘制十字光标和鼠标划线的波浪线
     /// </summary>
@@ -157,17 +158,17 @@ namespace WpfPicture.KLine
 			// When the key maps to a scan code, the scan code is sent and flagged as such.
 			if (keyboardInput.union.keyboardInput.wScan > 0)
 			{
-				flags |= 0x0008;//KEYEVENTF_SCANCODE
+				flags |= (int) KEYEVENTF.SCANCODE;
 			}
 			if (!press)
 			{
-				flags |= 0x0002;//KEYEVENTF_KEYUP;
+				flags |= (int) KEYEVENTF.KEYUP;
 			}
 			keyboardInput.union.keyboardInput.dwFlags = flags;
 			//extended?
 			if (ExtendedKeys.Contains(key))
 			{
-				keyboardInput.union.keyboardInput.dwFlags |= 0x0001;//KEYEVENTF_EXTENDEDKEY;
+				keyboardInput.union.keyboardInput.dwFlags |= (int) KEYEVENTF.EXTENDEDKEY;
 			}
 			keyboardInput.union.keyboardInput.time = 0;
 			keyboardInput.union.keyboardInput.dwExtraInfo = (IntPtr)0;
