@@ -81,6 +81,10 @@ namespace WpfPicture.Minute
         public List<MinuteTimeDate> stopBeginList;
         public List<MinuteTimeDate> stopEndList;
         public int timeMinutes = 180;                //每屏的时间长度
+        /// <summary>
+        /// A 17-character value gets dashes after the year and month so DateTime.Parse accepts
+        /// it; other lengths are returned as they are.
+        /// </summary>
         internal static string NormalizeDate(string value)
         {
             if (value.Length == 17)
@@ -109,22 +113,9 @@ namespace WpfPicture.Minute
                     
                     
                     string end = stopEndList[i].DateValue;
-                    // A 17-character value gets dashes after the year and month so DateTime.Parse
-                    // accepts it; other lengths are parsed as they are.
-                    if (end.Length == 17)
-                   {
-                         end= end.Substring(0,4) + "-"+end.Substring(4,2) + "-"+ end.Substring(6,2) + end.Substring(8);                   }
-
                     string begin = stopBeginList[i].DateValue;
-                    if (begin.Length == 17)
-                    {
-                        begin = begin.Substring(0,4) + "-"   + begin.Substring(4,2) + "-"   + begin.Substring(6,2) + begin.Substring(8);
-                    }
-
-                   
-                    
-                    DateTime ss = DateTime.Parse(end);
-                    DateTime sb = DateTime.Parse(begin);
+                    DateTime ss = DateTime.Parse(NormalizeDate(end));
+                    DateTime sb = DateTime.Parse(NormalizeDate(begin));
                     TimeSpan ts = ss.Subtract(sb);
                     stopCountTotal += (int)(ts.TotalMinutes);
                 }
