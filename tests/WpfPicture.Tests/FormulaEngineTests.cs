@@ -50,6 +50,18 @@ namespace WpfPicture.Tests
             Assert.Equal(new[] { double.NaN, double.NaN, 0, 1, 2, 3 }, Calc("count(c>12,3)"));
             Assert.Equal(new[] { 5.0, 5, 5, 5, 5, 5 }, Calc("if(c>o,5,0)"));
             Assert.Equal(new[] { double.NaN, double.NaN, 1, 1, 2, 1 }, Calc("std(c*1,3)"));
+            // Equal priorities group left to right; '^' still binds tighter than '/'.
+            Assert.Equal(new[] { 8.0, 10, 9, 11, 13, 12 }, Calc("c-1-1"));
+            Assert.Equal(new[] { 2.5, 3, 2.75, 3.25, 3.75, 3.5 }, Calc("c/2^2"));
+            Assert.Equal(new[] { 190.0, 276, 231, 325, 435, 378 }, Calc("c*(h+l)"));
+            // A comparison takes the whole arithmetic on each side.
+            Assert.Equal(new[] { 1.0 }, Calc("3>2"));
+            Assert.Equal(new[] { 1.0, 1, 1, 1, 1, 1 }, Calc("c-o>0"));
+            Assert.Equal(new[] { 1.0, 1, 1, 1, 1, 1 }, Calc("c>o+0.5"));
+            // Every argument after a price name is evaluated too.
+            Assert.Equal(new[] { 10.0, 12, 10, 12, 11, 13 }, Calc("ref(c,1+1)"));
+            Assert.Equal(new[] { 6.0 }, Calc("datacount(c)"));
+            Assert.Equal(new[] { 1.5708 }, Calc("acot(0)"));
         }
 
         [Fact]
@@ -70,6 +82,9 @@ namespace WpfPicture.Tests
             Assert.Equal(new[] { double.NaN, double.NaN, 11, 12, 13, 14 }, (List<double>)pars[1].par_Value);
             Assert.Equal(new[] { double.NaN, double.NaN, 0, 1, 2, 0 }, (List<double>)lines[0].par_value);
             Assert.Equal(new[] { double.NaN, double.NaN, 11, 14, 17, 14 }, (List<double>)lines[1].par_value);
+            // A condition that is a scalar parameter picks one branch for every bar.
+            var flag = new List<Paramter> { new Paramter { par_Name = "FLAG", par_Type = "1", par_Value = 1.0 } };
+            Assert.Equal(new[] { 5.0 }, Engine(flag).CalExpression(Bars(), "if(flag,5,0)"));
             // SAR leaves the first N bars (the largest type "1" parameter) empty.
             var sar = (List<double>)lines[2].par_value;
             Assert.Equal(Closes.Length, sar.Count);

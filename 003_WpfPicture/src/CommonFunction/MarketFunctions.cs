@@ -1045,11 +1045,11 @@ namespace CommonFunction
         }
 
         /// <summary>
-        /// This returns 1/atan(d), not the inverse cotangent. Input 0 gives infinity.
+        /// The inverse cotangent, in (0, pi); input 0 gives pi/2.
         /// </summary>
         public static double CalACot(double d)
         {
-            return (1 / Math.Atan(d));
+            return (Math.PI / 2 - Math.Atan(d));
         }
 
         public static List<double> CalACot(List<double> l)
@@ -1063,7 +1063,7 @@ namespace CommonFunction
                 }
                 else
                 {
-                    double d1 = (1 / Math.Atan(d));
+                    double d1 = (Math.PI / 2 - Math.Atan(d));
                     mList.Add(d1);
                 }
             }

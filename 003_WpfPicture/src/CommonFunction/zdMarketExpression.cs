@@ -675,8 +675,9 @@ namespace CommonFunction
                     else
                     {
                         double d2 = double.Parse(o2.ToString());
-                        double d1 = double.Parse(result.Pop().ToString());
-                        double dResult = AndOrOperator(mystr, d1, d2);
+                        double d1 = double.Parse(o1.ToString());
+                        // AndOrOperator takes the right operand first.
+                        double dResult = AndOrOperator(mystr, d2, d1);
                         result.Push(dResult);
                     }
 
@@ -1276,9 +1277,8 @@ namespace CommonFunction
                             break;
                         case "datacount":
                             SplitFuncStr(mystr, 1, out parameters);
-                            // This cast only succeeds if the parameter already holds a
-                            // List<MarketData>.
-                            List<MarketData> t_mData = (List<MarketData>)parameters[0];
+                            // The count is of the bars being evaluated.
+                            List<MarketData> t_mData = selfList;
                             result.Push(MarketFunctions.CalDATACOUNT(t_mData));
                             break;
                         case "sum":
@@ -1313,8 +1313,8 @@ namespace CommonFunction
                             // every condition is compared against exactly 1 as true.
                             SplitFuncStrIf(mystr, 3, out parameters);
 
-                            // A scalar condition pushes a scalar result here; evaluation then
-                            // falls through to the list checks that follow.
+                            // A scalar condition pushes a scalar result here; the list checks that
+                            // follow are skipped.
                             if (parameters[0] is double)
                             {
                                 d1 = double.Parse(parameters[0].ToString());
@@ -1325,7 +1325,7 @@ namespace CommonFunction
                             // The branches are chosen by the runtime type of each argument. A
                             // numeric text argument stays a string after SplitFuncStrIf, which is
                             // why string and double are both accepted as scalars.
-                            if (parameters[0] is List<double> && parameters[1] is double && parameters[2] is double)
+                            else if (parameters[0] is List<double> && parameters[1] is double && parameters[2] is double)
                             {
                                 List<double> t1 = (List<double>)parameters[0];
                                 d2 = double.Parse(parameters[1].ToString());
@@ -1803,9 +1803,8 @@ namespace CommonFunction
                 }
             }
 
-            // Arguments are checked in order. The first argument that is a bare price name or
-            // already a list stops the scan, so later arguments are left as they were returned by
-            // the parameter lookup.
+            // Arguments are checked in order. A bare price name or a list is left as it is, and
+            // the scan goes on to the later arguments.
             for (int i = 0; i <= paramCount - 1; i++)
             {
                 double tempd;
@@ -1817,12 +1816,12 @@ namespace CommonFunction
                  parameters[i].ToString() == "low" || parameters[i].ToString() == "vol" || parameters[i].ToString() == "amount" || parameters[i].ToString() == "c" ||
                  parameters[i].ToString() == "h" || parameters[i].ToString() == "o" || parameters[i].ToString() == "l" || parameters[i].ToString() == "v" || parameters[i].ToString() == "a")
                     {
-                        return;
+                        continue;
                     }
 
                     if (parameters[i] is List<double>)
                     {
-                        return;
+                        continue;
                     }
                     ZDMarketExpression me = new ZDMarketExpression();
                     me.ParList = parList;
@@ -1891,15 +1890,17 @@ namespace CommonFunction
                         opStack.Push(c);
                     else
                     {
-                        // The operator stack can also hold comparison strings, so this char cast
-                        // expects a SimpleOp or '(' on top.
-                        char opTop = (char)opStack.Peek();
+                        // The operator stack can also hold comparison strings. They bind looser than
+                        // any arithmetic operator, so one on top is treated like '('.
+                        char opTop = opStack.Peek() is char ? (char)opStack.Peek() : '(';
                         if (opTop == '(')
                             opStack.Push(c);
                         else
                         {
                             // 如果运算符的优先级比栈顶运算符的优先级高则直接压入栈
-                            if (GetPriority(c) >= GetPriority(opTop))
+                            // An equal priority pops first, so "a-b-c" groups left to right; '^'
+                            // is always pushed, so it binds tighter than '/'.
+                            if (GetPriority(c) > GetPriority(opTop) || c == '^')
                                 opStack.Push(c);
                             else
                             {
@@ -1907,9 +1908,9 @@ namespace CommonFunction
                                 {
                                     //否则依次将优先级高与此运算符的运算符弹出栈
                                     object obj = opStack.Peek();
-                                    // Popping stops at '(' or at an operator with a lower priority
-                                    // than c.
-                                    if (GetPriority((char)obj) >= GetPriority(c))
+                                    // Popping stops at '(', at a comparison or at an operator with
+                                    // a lower priority than c.
+                                    if (obj is char && GetPriority((char)obj) >= GetPriority(c))
                                     {
                                         if (obj.ToString() != "(")
                                             result.Push(opStack.Pop());
@@ -1942,8 +1943,10 @@ namespace CommonFunction
                     }
                     else
                         andorstr = c.ToString();
-                    // Comparisons go onto the operator stack with no priority check, so they are
-                    // emitted only at a ')' or at the end.
+                    // Arithmetic operators stacked since the last '(' or comparison bind tighter,
+                    // so they are emitted first and "c-o>0" compares c-o with 0.
+                    while (opStack.Count > 0 && opStack.Peek() is char && (char)opStack.Peek() != '(')
+                        result.Push(opStack.Pop());
                     opStack.Push(andorstr);
                 }
                 else if (lt == LetterType.Function)
@@ -2433,9 +2436,8 @@ namespace CommonFunction
         private bool doFunctionName(string funName)
         {
             string mTempStr = "+-*/^%()<>=";
-            // The last character is not examined, so an operator appearing only at the final
-            // position does not count.
-            for (int i = 0; i < funName.Length - 1; i++)
+            // An operator at any position counts, so in "c*(h+l)" the bracket belongs to a group.
+            for (int i = 0; i < funName.Length; i++)
             {
                 if (mTempStr.IndexOf(funName[i]) != -1)
                 {
