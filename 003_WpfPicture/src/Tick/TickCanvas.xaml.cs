@@ -320,9 +320,9 @@ namespace WpfPicture.Tick
         #region 窗口大小改变事件
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            // The depth panel is dropped when the control is not wider than the panel plus 120 px.
-            // The whole width then goes to the chart.
-            if (this.ActualWidth <= self_Value.picFiveWidth + 120)
+            // The depth panel is dropped when the control is not wider than the 250 px panel plus
+            // 120 px. The whole width then goes to the chart.
+            if (this.ActualWidth <= 250 + 120)
             {
                 selfFivePic.DrawFivePic = false;
                 self_Value.picFiveWidth = 0;
@@ -452,7 +452,7 @@ namespace WpfPicture.Tick
                     self_Value.currentScreen--;
                     // Page 1 holds the newest ticks and is the lowest page. Staying on it lets the
                     // window follow new ticks again.
-                    if (self_Value.currentScreen < 1)
+                    if (self_Value.currentScreen <= 1)
                     {
                         self_Value.currentScreen = 1;
                         this.self_Value.drawLastPic = false;
