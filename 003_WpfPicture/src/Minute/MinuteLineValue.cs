@@ -137,14 +137,13 @@ namespace WpfPicture.Minute
             }
         }
         /// <summary>
-        /// If the window lies wholly inside the first break, it is widened to that break and
-        /// drawCount becomes 0.
+        /// If the window lies wholly inside a break, it is widened to that break and drawCount
+        /// becomes 0.
         /// </summary>
         public bool TimeIsStop(ref DateTime drawTimeBegin,ref DateTime drawTimeEnd ,out int drawCount)
         {
             drawCount = timeMinutes;
             bool isStop = false;
-            // Only the first break is examined; every branch ends the loop.
             for (int i = 0; i < stopBeginList.Count(); i++)
             {
                 string end = stopEndList[i].DateValue;
@@ -165,12 +164,10 @@ namespace WpfPicture.Minute
                else if ((System.DateTime.Compare(drawTimeEnd , sb) <= 0) && ( System.DateTime.Compare(drawTimeBegin, ss)<0))
                {
                    drawCount = timeMinutes;
-                   break;
                }
                 else 
                {
                    drawCount = timeMinutes;
-                   break;
                }
                
             }
@@ -178,8 +175,8 @@ namespace WpfPicture.Minute
         }
 
         /// <summary>
-        /// A time counts as stopped if it is after the first break's start and up to its end
-        /// inclusive, or after marketEndTime.
+        /// A time counts as stopped if it is after a break's start and up to its end inclusive,
+        /// or after marketEndTime.
         /// </summary>
         public bool TimeIsStop(DateTime drawTime, out int drawCount)
         {
@@ -198,7 +195,6 @@ namespace WpfPicture.Minute
                     isStop = true;
                     break;
                 }
-                break;
             }
             return isStop;
         }
