@@ -83,7 +83,7 @@ namespace WpfPicture.Tests
             Assert.Equal(new[] { double.NaN, double.NaN, 0, 1, 2, 0 }, (List<double>)lines[0].par_value);
             Assert.Equal(new[] { double.NaN, double.NaN, 11, 14, 17, 14 }, (List<double>)lines[1].par_value);
             // A condition that is a scalar parameter picks one branch for every bar.
-            var flag = new List<Paramter> { new Paramter { par_Name = "FLAG", par_Type = "1", par_Value = 1.0 } };
+            var flag = new List<Paramter> { new Paramter { par_Name = "FLAG", par_Type = "1", par_Value = "1" } };
             Assert.Equal(new[] { 5.0 }, Engine(flag).CalExpression(Bars(), "if(flag,5,0)"));
             // SAR leaves the first N bars (the largest type "1" parameter) empty.
             var sar = (List<double>)lines[2].par_value;

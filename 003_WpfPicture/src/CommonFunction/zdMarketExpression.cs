@@ -1313,9 +1313,9 @@ namespace CommonFunction
                             // every condition is compared against exactly 1 as true.
                             SplitFuncStrIf(mystr, 3, out parameters);
 
-                            // A scalar condition pushes a scalar result here; the list checks that
-                            // follow are skipped.
-                            if (parameters[0] is double)
+                            // A scalar condition, such as a parameter whose value is numeric text,
+                            // pushes a scalar result here; the list checks that follow are skipped.
+                            if (parameters[0] is double || parameters[0] is string)
                             {
                                 d1 = double.Parse(parameters[0].ToString());
                                 d2 = double.Parse(parameters[1].ToString());
