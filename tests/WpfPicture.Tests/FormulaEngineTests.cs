@@ -58,7 +58,7 @@ namespace WpfPicture.Tests
             Assert.Equal(new[] { 1.0 }, Calc("3>2"));
             Assert.Equal(new[] { 1.0, 1, 1, 1, 1, 1 }, Calc("c-o>0"));
             Assert.Equal(new[] { 1.0, 1, 1, 1, 1, 1 }, Calc("c>o+0.5"));
-            // Every argument after a price name is evaluated too.
+            // An argument after a price name is evaluated; datacount counts the bars; acot is the inverse cotangent.
             Assert.Equal(new[] { 10.0, 12, 10, 12, 11, 13 }, Calc("ref(c,1+1)"));
             Assert.Equal(new[] { 6.0 }, Calc("datacount(c)"));
             Assert.Equal(new[] { 1.5708 }, Calc("acot(0)"));
